@@ -356,7 +356,7 @@ public class PlayUI : MonoBehaviour
 
     public void shareText()
     {
-        string shareSub = "Heavy Carg Truck Driving";
+        string shareSub = "Heavy Cargo Truck Driving";
         string shareBody = "https://play.google.com/store/apps/details?id=com.example.cargotruck";
 
         // Builds an ACTION_SEND text/plain intent through the Android Java bridge. This only runs
