@@ -51,7 +51,6 @@ namespace UnityEngine
                 Scene = pending;
                 pending = null;
                 foreach (GameObject root in Roots()) if (!root.kept) root.Destroy();
-                routines.RemoveAll(r => r.owner.destroyed);
                 Scenes[Scene]();
             }
         }

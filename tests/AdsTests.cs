@@ -5,7 +5,7 @@ public class AdsTests : GameTest
     [Fact]
     public void EachBannerMethodShowsAndHidesItsOwnSlot()
     {
-        Start("wait 2");
+        Assert.Equal(2, Count(Start("wait 2"), "AdMob banner SmartBanner at Top: shown"));
         foreach ((string method, string hide, string banner) in new[]
         {
             ("ShowBannerAtTop", "HideBanner", "Banner at TopLeft"), ("ShowBannerAtBottom", "HideBanner", "Banner at Bottom"),
@@ -19,32 +19,13 @@ public class AdsTests : GameTest
         }
     }
 
-    [Fact]
-    public void InterstitialFallsBackToChartboostAndRequestsAnother()
+    [Theory]
+    [InlineData("ShowInterstitial", "AdMob interstitial: shown", "Chartboost interstitial at Home Screen: shown", "AdMob interstitial: shown")]
+    [InlineData("ShowRewardedVideoAd", "User rewarded with: 1 reward", "Chartboost interstitial at Home Screen: shown", "AdMob rewarded video: shown")]
+    [InlineData("ShowUnityAd", "Unity Ads video: shown", "AdMob rewarded video: shown", "Chartboost interstitial at Home Screen: shown")]
+    public void EachAdWalksItsFallbackChain(string method, params string[] shown)
     {
         Start("wait 2");
-        Assert.Contains("AdMob interstitial: shown", Run("click AdsManager ShowInterstitial"));
-        Assert.Contains("Chartboost interstitial at Home Screen: shown", Run("click AdsManager ShowInterstitial"));
-        Assert.Contains("AdMob interstitial: shown", Run("click AdsManager ShowInterstitial"));
-    }
-
-    [Fact]
-    public void RewardedVideoPaysItsRewardThenFallsBackToChartboost()
-    {
-        Start("wait 2");
-        string output = Run("click AdsManager ShowRewardedVideoAd");
-        Assert.Contains("AdMob rewarded video: shown", output);
-        Assert.Contains("User rewarded with: 1 reward", output);
-        Assert.Contains("Chartboost interstitial at Home Screen: shown", Run("click AdsManager ShowRewardedVideoAd"));
-        Assert.Contains("AdMob rewarded video: shown", Run("click AdsManager ShowRewardedVideoAd"));
-    }
-
-    [Fact]
-    public void UnityAdFallsBackToTheRewardedVideoChain()
-    {
-        Start("wait 2");
-        Assert.Contains("Unity Ads video: shown", Run("click AdsManager ShowUnityAd"));
-        Assert.Contains("AdMob rewarded video: shown", Run("click AdsManager ShowUnityAd"));
-        Assert.Contains("Chartboost interstitial at Home Screen: shown", Run("click AdsManager ShowUnityAd"));
+        foreach (string ad in shown) Assert.Contains(ad, Run("click AdsManager " + method));
     }
 }

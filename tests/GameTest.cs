@@ -29,6 +29,8 @@ public abstract class GameTest
         return Run(commands);
     }
 
+    protected string Output => output.ToString();
+
     protected string Run(params string[] commands)
     {
         int from = output.GetStringBuilder().Length;

@@ -10,11 +10,15 @@ public class PlayTests : GameTest
     public void ALevelLoadsWithItsObjectStartPointAndCountdown()
     {
         PlayerPrefs.SetInt("LevelCompleted", 3);
-        string output = PlayLevel(3);
+        Start("wait 2", "click Canvas OnPlayClick", "click Canvas ShiftUILevels 2");
+        MainUI main = Find<MainUI>();
+        main.Level();
+        Assert.True(main.Loading.activeSelf);
+        Run("wait 1.1");
 
         Assert.Equal("Play", Engine.Scene);
         Assert.Equal(3, GameManager.LevelToPlay);
-        Assert.Contains("AdMob banner Banner at TopLeft: shown", output);
+        Assert.Contains("AdMob banner Banner at TopLeft: shown", Output);
         PlayUI ui = Find<PlayUI>();
         Assert.True(ui.Levels[2].activeSelf);
         Assert.False(ui.Levels[0].activeSelf);
