@@ -55,7 +55,7 @@ public class MainMenuTests : GameTest
 
         Engine.End();
         Start("wait 1");
-        ((Loading)Object.FindObjectOfType(typeof(Loading))).AudioMix.GetFloat("V", out volume);
+        Find<Loading>().AudioMix.GetFloat("V", out volume);
         Assert.Equal(-30f, volume);
     }
 

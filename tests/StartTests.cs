@@ -33,7 +33,7 @@ public class StartTests : GameTest
         PlayerPrefs.SetFloat("Vol", -20);
         Start("wait 1");
 
-        ((Loading)Object.FindObjectOfType(typeof(Loading))).AudioMix.GetFloat("V", out float volume);
+        Find<Loading>().AudioMix.GetFloat("V", out float volume);
         Assert.Equal(-20f, volume);
         Assert.Equal(5, PlayerPrefs.GetInt("LevelCompleted"));
         Assert.Equal("Night", PlayerPrefs.GetString("DayOrNight"));
