@@ -161,7 +161,7 @@ public class PlayUI : MonoBehaviour
             SecondsText.text = (LevelTime % 60).ToString("00");
             MinText.text = ((LevelTime / 60) % 60).ToString("00");
 
-            // The tick sound starts with exactly ten seconds left and runs until the loop ends.
+            // The tick sound starts with exactly ten seconds left and runs until the level ends.
             if (LevelTime == 10)
             {
                 TicTocSfx.Play();
@@ -202,6 +202,7 @@ public class PlayUI : MonoBehaviour
     public void OnLevelComplete()
     {
         StopCoroutine("Timer");
+        TicTocSfx.Stop();
         PlayPanel.SetActive(false);
         WaitPanel.SetActive(true);
         AdsManager.Instance.HideBanner();
@@ -236,6 +237,7 @@ public class PlayUI : MonoBehaviour
     {
 
         StopCoroutine("Timer");
+        TicTocSfx.Stop();
         PlayPanel.SetActive(false);
         WaitPanel.SetActive(true);
         AdsManager.Instance.HideBanner();

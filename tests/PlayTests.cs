@@ -79,9 +79,10 @@ public class PlayTests : GameTest
         Assert.Equal(0f, ui.ParkingFillImage.fillAmount);
         Assert.False(ui.ParkingImage.activeSelf);
 
-        string output = Run("enter Truck FinalStop", "stay Truck FinalStop 250");
+        // Parked with under ten seconds left: the tick sound stops with the level.
+        string output = Run("wait 120", "enter Truck FinalStop", "stay Truck FinalStop 250");
         Assert.True(ui.LevelCompletePanel.activeSelf && ui.NextLevelButton.activeSelf);
-        Assert.False(ui.PlayPanel.activeSelf || ui.WaitPanel.activeSelf);
+        Assert.False(ui.PlayPanel.activeSelf || ui.WaitPanel.activeSelf || ui.TicTocSfx.isPlaying);
         Assert.Equal(2, PlayerPrefs.GetInt("LevelCompleted"));
         Assert.Equal(1, Count(output, "Unity Ads video: shown"));
     }
@@ -108,9 +109,10 @@ public class PlayTests : GameTest
     {
         PlayLevel(1);
         PlayUI ui = Find<PlayUI>();
-        string output = Run(crash, "wait 1.9");
+        // Crashed with under ten seconds left: the tick sound stops with the level.
+        string output = Run("wait 121", crash, "wait 1.9");
         Assert.True(ui.WaitPanel.activeSelf);
-        Assert.False(ui.GameOverPanel.activeSelf);
+        Assert.False(ui.GameOverPanel.activeSelf || ui.TicTocSfx.isPlaying);
 
         output += Run("wait 0.2", again, "wait 3");
         Assert.True(ui.GameOverPanel.activeSelf);
