@@ -267,7 +267,7 @@ public class PlayUI : MonoBehaviour
     public void ChangeCamera()
     {
 
-        RCC_Camera rCC_Camera = (RCC_Camera)FindObjectOfType(typeof(RCC_Camera));
+        RCC_Camera rccCamera = (RCC_Camera)FindObjectOfType(typeof(RCC_Camera));
 
 
         // Counts before checking, so presses cycle 1, 2, 0. The first press switches the camera,
@@ -276,18 +276,18 @@ public class PlayUI : MonoBehaviour
 
         if (cameracount == 0)
         {
-            rCC_Camera.height = rCC_Camera.LocalHeight;
+            rccCamera.height = rccCamera.LocalHeight;
         }
         else if (cameracount == 1)
         {
-            rCC_Camera.ChangeCamera();
+            rccCamera.ChangeCamera();
 
         }
         else if (cameracount == 2)
         {
             cameracount = -1;
-            rCC_Camera.ChangeCamera();
-            rCC_Camera.height = rCC_Camera.LocalHeight + 10f;
+            rccCamera.ChangeCamera();
+            rccCamera.height = rccCamera.LocalHeight + 10f;
         }
 
 
