@@ -64,7 +64,7 @@ public class GameManager : MonoBehaviour {
         }
     }
     
-    public void Vo(float v)
+    public void SetVolume(float v)
     {
         GetComponent<AudioSource>().volume = v;
     }

@@ -18,7 +18,7 @@ public class Loading : MonoBehaviour {
         StartCoroutine("LoadMain");
         float Vol = PlayerPrefs.GetFloat("Vol");
         AudioMix.SetFloat("V", Vol);
-        GameManager.Instance.Vo(0.75f);
+        GameManager.Instance.SetVolume(0.75f);
     }
 
     IEnumerator LoadMain()

@@ -45,7 +45,7 @@ public class PlayUI : MonoBehaviour
         // Resets time scale because OnRestart reloads this scene straight from the pause panel,
         // where it was left at 0.0001.
         Time.timeScale = 1f;
-        GameManager.Instance.Vo(0.1f);
+        GameManager.Instance.SetVolume(0.1f);
     }
 
 
